@@ -229,6 +229,13 @@ void Awake()
 	// Update is called once per frame
 	void Update () 
 	{
+		// The phone's back key opens the quit popup: the reverse of what no does.
+		if (menupage && Input.GetKeyDown (KeyCode.Escape)) 
+		{
+			menupage = false;
+			StartCoroutine ("HideMenuElements");
+			StartCoroutine ("ShowExitPage");
+		}
 		// Every block below tests the same tap, so one tap can trigger more than one page's
 		// buttons if two flags are true at once.
 		if (Input.GetMouseButtonDown (0)) 
@@ -255,11 +262,26 @@ void Awake()
 				}
 				if (signin.GetScreenRect().Contains (Input.mousePosition)&&signin.gameObject.active&&!PlayGameServices.isSignedIn())
 				{
-					
+					PlayButtonSound ();
+					iTween.PunchScale (signin.gameObject, iTween.Hash ("x", 0.01, "y", 0.01));
+					PlayGameServices.authenticate ();
+				}
+				// else: signin and signout share a place, so the tap that signs in must not sign out.
+				else if (signout.GetScreenRect().Contains (Input.mousePosition)&&signout.gameObject.active&&PlayGameServices.isSignedIn())
+				{
+					PlayButtonSound ();
+					iTween.PunchScale (signout.gameObject, iTween.Hash ("x", 0.01, "y", 0.01));
+					PlayGameServices.signOut ();
 				}
 				if (leaderboard.GetScreenRect ().Contains (Input.mousePosition)) {
+					PlayButtonSound ();
+					iTween.PunchScale (leaderboard.gameObject, iTween.Hash ("x", 0.01, "y", 0.01));
+					GSConfig.ShowLeaderBoard ();
 				}
 				if (achievements.GetScreenRect ().Contains (Input.mousePosition)) {
+					PlayButtonSound ();
+					iTween.PunchScale (achievements.gameObject, iTween.Hash ("x", 0.01, "y", 0.01));
+					GSConfig.ShowAchievements ();
 				}
 				
 				if (store.GetScreenRect ().Contains (Input.mousePosition)) 
