@@ -105,6 +105,7 @@ void OnEnable()
 void Awake()
 	{
 		instance = this;
+		sound = PlayerPrefs.GetString("sound") != "False";
 		CheckSound ();
 		menupage = false;
 		settingspage = false;

@@ -41,6 +41,10 @@ public class SceneTests
 		Assert.Contains("+1 buttons hidden", Run("Menu", "wait 2", "tap settingsbutton", "wait 1", "tap soundbutton"));
 		Assert.Equal((0f, .521f), (AudioListener.volume, Program.Find("sounddummy").transform.position.x));
 		Assert.Contains("sound=False", File.ReadAllText("PlayerPrefs.txt"));
+		Newmenu.sound = true; // as a restart starts
+		Run("Menu", "wait 2");
+		Assert.Equal((0f, .521f), (AudioListener.volume, Program.Find("sounddummy").transform.position.x));
+		Run(null, "tap settingsbutton", "wait 1");
 		var output = Run(null, "tap soundbutton", "tap settings_moregames", "tap settings_home", "wait 1", "tap moregames");
 		Assert.Equal((1f, .478f), (AudioListener.volume, Program.Find("sounddummy").transform.position.x));
 		Assert.Contains("sound=True", File.ReadAllText("PlayerPrefs.txt"));
