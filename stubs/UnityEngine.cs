@@ -204,7 +204,7 @@ namespace UnityEngine
 		}
 		public static bool HasKey(string key) => Read().ContainsKey(key);
 		public static string GetString(string key) => Read().TryGetValue(key, out var value) ? value : "";
-		public static int GetInt(string key) => Read().TryGetValue(key, out var value) && int.TryParse(value, out var i) ? i : 0;
+		public static int GetInt(string key) => int.TryParse(GetString(key), out var i) ? i : 0;
 		public static void SetString(string key, string value)
 		{
 			var prefs = Read();
