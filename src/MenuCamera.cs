@@ -11,7 +11,7 @@ public class MenuCamera : MonoBehaviour {
 	public GameObject daily;
 	public GameObject test;
 	public GameObject t1,t2,t3;
-	bool test1;
+	bool moveStarted;
 	public bool move;
 	
 	/// <summary>
@@ -30,7 +30,7 @@ public class MenuCamera : MonoBehaviour {
 			yield return null;
 		}
 	}	IEnumerator MoveCam()
-	{ if(!test1){test1=true;
+	{ if(!moveStarted){moveStarted=true;
 	iTween.FadeTo(dummy.gameObject, iTween.Hash("alpha",0,"delay",0.2f));
 		test.GetComponent<AudioSource>().enabled=true;
 		// The 2 second move keeps going while the waits below run, so the menu appears at 1.5 s
