@@ -131,10 +131,10 @@ void Awake()
 
 
 		CheckGoogleSignin ();
-		skilltext.GetComponent<GUIText>().fontSize=(int)(Screen.width*0.03f);
-		totalcoins.GetComponent<GUIText>().fontSize=(int)(Screen.width*0.03f);
-		totalcoins.GetComponent<GUIText>().text=PlayerPrefs.GetInt("TotalMoney").ToString();
-		skilltext.GetComponent<GUIText>().text=PlayerPrefs.GetInt("TotalXP").ToString();
+		skilltext.fontSize=(int)(Screen.width*0.03f);
+		totalcoins.fontSize=(int)(Screen.width*0.03f);
+		totalcoins.text=PlayerPrefs.GetInt("TotalMoney").ToString();
+		skilltext.text=PlayerPrefs.GetInt("TotalXP").ToString();
 		iTween.FadeTo(dummy.gameObject, iTween.Hash("alpha",0,"delay",0.2f));
 		StartCoroutine("HideMenuElements");
 		StartCoroutine("HideSettingspage");
